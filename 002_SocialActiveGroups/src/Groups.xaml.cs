@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.Essentials;
+using Newtonsoft.Json;
+using System.Net.Http;
+
+namespace SocialActiveGroups
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Groups : ContentPage
+    {
+       
+        /// <summary>
+        /// Checks connectivity once at construction; when offline no list is fetched until the user
+        /// pulls to refresh.
+        /// </summary>
+        public Groups()
+        {
+           
+            InitializeComponent();
+            try
+            {               
+                if (Connectivity.NetworkAccess == NetworkAccess.Internet)
+                {
+                   
+                    GetGroupsDetailsAsync();
+                }
+                else
+                {
+                    DisplayAlert("Alert", "Internet Connection Not Available !", "ok");
+                }
+                // Pull-to-refresh starts the fetch without awaiting it, so the spinner clears
+                // before the new list arrives.
+                GroupsDispaly_listview.RefreshCommand = new Command(() =>
+                {
+                     GetGroupsDetailsAsync();
+                    GroupsDispaly_listview.IsRefreshing = false;
+
+                });
+            }
+            catch (Exception ex)
+            {
+                DisplayAlert("alert", ex.Message, "Ok");
+                throw;
+            }
+            
+        }
+       
+        /// <summary>
+        /// Async void, so callers cannot await it and an exception thrown here escapes the
+        /// surrounding try in the constructor.
+        /// </summary>
+        private async void GetGroupsDetailsAsync()
+        {
+            try
+            {
+				HttpClient client = new HttpClient();
+				{
+					var json = await client.GetStringAsync("http://activegroups.example/api/activegroups");
+					if (json != null)
+					{
+						// The JSON must be an array of objects whose Name and Url fill Groupsdata;
+						// the new list replaces ItemsSource wholesale.
+						var releases = JsonConvert.DeserializeObject<List<Groupsdata>>(json);
+						GroupsDispaly_listview.ItemsSource = releases;
+					}
+				}
+			}
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+
+        private void Urlbutton_Clicked(object sender, EventArgs e)
+        {
+            var url = ((Button)sender).CommandParameter.ToString(); 
+            // Only absolute http or https links are opened; anything else is silently ignored.
+            if (!Uri.TryCreate(url, UriKind.Absolute, out var uri)
+                || (uri.Scheme != Uri.UriSchemeHttps && uri.Scheme != Uri.UriSchemeHttp))
+            {
+                return;
+            }
+            try
+            {
+                Device.OpenUri(uri);
+            }
+            catch (Exception ex) when (ex.Message.StartsWith("No Activity found to handle Intent", StringComparison.InvariantCulture))
+            {
+                Console.WriteLine(ex);
+            }
+        }
+    }
+    /// <summary>
+    /// Row model bound by the item template: Name is the label text, Url the Join button's
+    /// CommandParameter.
+    /// </summary>
+    public class Groupsdata
+    {
+        public string Name { get; set; }
+        public string Url { get; set; }
+    }
+}
