@@ -46,7 +46,7 @@ namespace SocialActiveGroups
 
                         HttpClient client = new HttpClient();
 
-                        var result = await client.PostAsync("https://groups.directory.example/api/activegroups", content);
+                        var result = await client.PostAsync(Environment.GetEnvironmentVariable("ACTIVEGROUPS_API") ?? "https://groups.directory.example/api/activegroups", content);
                         // Only 201 Created counts as success; any other status, including 200,
                         // shows the failure alert.
                         if (result.StatusCode == HttpStatusCode.Created)

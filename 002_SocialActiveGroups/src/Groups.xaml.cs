@@ -31,12 +31,10 @@ namespace SocialActiveGroups
                 {
                     DisplayAlert("Alert", "Internet Connection Not Available !", "ok");
                 }
-                // Pull-to-refresh starts the fetch without awaiting it, so the spinner clears
-                // before the new list arrives.
+                // Pull-to-refresh starts the fetch, which clears the spinner once the new list is in.
                 GroupsDispaly_listview.RefreshCommand = new Command(() =>
                 {
                      GetGroupsDetailsAsync();
-                    GroupsDispaly_listview.IsRefreshing = false;
 
                 });
             }
@@ -58,13 +56,14 @@ namespace SocialActiveGroups
             {
 				HttpClient client = new HttpClient();
 				{
-					var json = await client.GetStringAsync("http://activegroups.example/api/activegroups");
+					var json = await client.GetStringAsync(Environment.GetEnvironmentVariable("ACTIVEGROUPS_API") ?? "http://activegroups.example/api/activegroups");
 					if (json != null)
 					{
 						// The JSON must be an array of objects whose Name and Url fill Groupsdata;
 						// the new list replaces ItemsSource wholesale.
 						var releases = JsonConvert.DeserializeObject<List<Groupsdata>>(json);
 						GroupsDispaly_listview.ItemsSource = releases;
+						GroupsDispaly_listview.IsRefreshing = false;
 					}
 				}
 			}
