@@ -44,12 +44,20 @@ namespace SocialActiveGroups
                         }), Encoding.UTF8, "application/json");
 
 
-                        HttpClient client = new HttpClient();
-
-                        var result = await client.PostAsync(Environment.GetEnvironmentVariable("ACTIVEGROUPS_API") ?? "https://groups.directory.example/api/activegroups", content);
-                        // Only 201 Created counts as success; any other status, including 200,
-                        // shows the failure alert.
-                        if (result.StatusCode == HttpStatusCode.Created)
+                        HttpResponseMessage result = null;
+                        using (HttpClient client = new HttpClient())
+                        {
+                            try
+                            {
+                                result = await client.PostAsync(Environment.GetEnvironmentVariable("ACTIVEGROUPS_API") ?? "https://groups.directory.example/api/activegroups", content);
+                            }
+                            catch (Exception)
+                            {
+                            }
+                        }
+                        // Only 201 Created counts as success; any other status, including 200, and
+                        // a request that fails show the failure alert.
+                        if (result?.StatusCode == HttpStatusCode.Created)
                         {
                             await DisplayAlert("Hey !", "Groups Successfully Added", "Alright");
                         }
@@ -58,8 +66,8 @@ namespace SocialActiveGroups
                             await DisplayAlert("Hey !", "Something Went Wrong", "ok");
                         }
 
-                        // Fields are cleared and the button re-enabled after either outcome, but
-                        // not if PostAsync throws.
+                        result?.Dispose();
+                        // Fields are cleared and the button re-enabled after either outcome.
                         txtgroupname.Text = "";
                         txturl.Text = "";
                         AddButton.IsEnabled = true;

@@ -47,14 +47,14 @@ namespace SocialActiveGroups
         }
        
         /// <summary>
-        /// Async void, so callers cannot await it and an exception thrown here escapes the
-        /// surrounding try in the constructor.
+        /// Async void, so callers cannot await it; a failed fetch is shown in an alert and stops
+        /// the refresh indicator.
         /// </summary>
         private async void GetGroupsDetailsAsync()
         {
             try
             {
-				HttpClient client = new HttpClient();
+				using (HttpClient client = new HttpClient())
 				{
 					var json = await client.GetStringAsync(Environment.GetEnvironmentVariable("ACTIVEGROUPS_API") ?? "http://activegroups.example/api/activegroups");
 					if (json != null)
@@ -67,9 +67,10 @@ namespace SocialActiveGroups
 					}
 				}
 			}
-            catch (Exception)
+            catch (Exception ex)
             {
-                throw;
+                GroupsDispaly_listview.IsRefreshing = false;
+                await DisplayAlert("alert", ex.Message, "Ok");
             }
         }
 

@@ -81,19 +81,16 @@ namespace SocialActiveGroups.Tests
             Assert.DoesNotContain(directory.Groups(), g => g.Name == name);
         }
 
-        [Fact]
-        public void OtherAnswerThanCreatedFails()
+        [Theory]
+        [InlineData("/missing")]
+        [InlineData(null)]
+        public void OtherAnswerThanCreatedOrNoAnswerFailsAndAddWorksAgain(string path)
         {
-            Environment.SetEnvironmentVariable("ACTIVEGROUPS_API", directory.Address + "/missing");
-            try
+            WithApi(path == null ? Directory.FreeRoot() : directory.Address + path, () =>
             {
                 Add(Unique("Runners"), "https://t.me/runners");
-                Until(() => Seen().Contains("[Hey !] Something Went Wrong (ok)"));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("ACTIVEGROUPS_API", directory.Address);
-            }
+                Until(() => Seen().Contains("[Hey !] Something Went Wrong (ok)") && phone.Tabs.CurrentPage.FindByName<Button>("AddButton").IsEnabled);
+            });
         }
     }
 }

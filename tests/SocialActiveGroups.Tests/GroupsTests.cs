@@ -55,6 +55,19 @@ namespace SocialActiveGroups.Tests
         }
 
         [Fact]
+        public void FailedRefreshAlertsAndStopsIndicator()
+        {
+            phone.Start();
+            var list = phone.Tabs.CurrentPage.FindByName<ListView>("GroupsDispaly_listview");
+
+            WithApi(Directory.FreeRoot(), () =>
+            {
+                phone.Do("refresh");
+                Until(() => Seen().Contains("[alert] ") && !list.IsRefreshing);
+            });
+        }
+
+        [Fact]
         public void JoinOpensOnlyHttpLinks()
         {
             var web = Unique("Web");

@@ -22,14 +22,21 @@ namespace SocialActiveGroups.Tests
 
         public Directory()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var root = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            var root = FreeRoot();
             service = Process.Start("dotnet", new[] { Path.Combine(AppContext.BaseDirectory, "DirectoryService.dll"), "--urls", root });
             Address = root + "/api/activegroups";
             Environment.SetEnvironmentVariable("ACTIVEGROUPS_API", Address);
             PhoneTest.Until(() => { try { return Groups() != null; } catch (HttpRequestException) { return false; } });
+        }
+
+        // A loopback address that nothing listens on.
+        public static string FreeRoot()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var root = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return root;
         }
 
         public List<RootObject> Groups() =>
@@ -63,6 +70,19 @@ namespace SocialActiveGroups.Tests
         {
             lock (screen)
                 return screen.ToString();
+        }
+
+        protected void WithApi(string address, Action job)
+        {
+            Environment.SetEnvironmentVariable("ACTIVEGROUPS_API", address);
+            try
+            {
+                job();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ACTIVEGROUPS_API", directory.Address);
+            }
         }
 
         protected static string Unique(string name) => name + Guid.NewGuid().ToString("N").Substring(0, 8);
