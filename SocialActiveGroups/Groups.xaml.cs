@@ -32,7 +32,7 @@ namespace SocialActiveGroups
                     DisplayAlert("Alert", "Internet Connection Not Available !", "ok");
                 }
                 // Pull-to-refresh starts the fetch, which clears the spinner once the new list is in.
-                GroupsDispaly_listview.RefreshCommand = new Command(() =>
+                GroupsDisplay_listview.RefreshCommand = new Command(() =>
                 {
                      GetGroupsDetailsAsync();
 
@@ -62,14 +62,14 @@ namespace SocialActiveGroups
 						// The JSON must be an array of objects whose Name and Url fill Groupsdata;
 						// the new list replaces ItemsSource wholesale.
 						var releases = JsonConvert.DeserializeObject<List<Groupsdata>>(json);
-						GroupsDispaly_listview.ItemsSource = releases;
-						GroupsDispaly_listview.IsRefreshing = false;
+						GroupsDisplay_listview.ItemsSource = releases;
+						GroupsDisplay_listview.IsRefreshing = false;
 					}
 				}
 			}
             catch (Exception ex)
             {
-                GroupsDispaly_listview.IsRefreshing = false;
+                GroupsDisplay_listview.IsRefreshing = false;
                 await DisplayAlert("alert", ex.Message, "Ok");
             }
         }

@@ -40,7 +40,7 @@ namespace SocialActiveGroups.Tests
             phone.Start();
             Until(() => Row(before) > 0);
             directory.Post(after, "https://t.me/after");
-            var list = phone.Tabs.CurrentPage.FindByName<ListView>("GroupsDispaly_listview");
+            var list = phone.Tabs.CurrentPage.FindByName<ListView>("GroupsDisplay_listview");
             var refreshingWhenListCame = false;
             list.PropertyChanged += (sender, e) =>
             {
@@ -58,7 +58,7 @@ namespace SocialActiveGroups.Tests
         public void FailedRefreshAlertsAndStopsIndicator()
         {
             phone.Start();
-            var list = phone.Tabs.CurrentPage.FindByName<ListView>("GroupsDispaly_listview");
+            var list = phone.Tabs.CurrentPage.FindByName<ListView>("GroupsDisplay_listview");
 
             WithApi(Directory.FreeRoot(), () =>
             {
