@@ -61,8 +61,8 @@ namespace SocialActiveGroups
 					{
 						// The JSON must be an array of objects whose Name and Url fill Groupsdata;
 						// the new list replaces ItemsSource wholesale.
-						var releases = JsonConvert.DeserializeObject<List<Groupsdata>>(json);
-						GroupsDisplay_listview.ItemsSource = releases;
+						var groups = JsonConvert.DeserializeObject<List<Groupsdata>>(json);
+						GroupsDisplay_listview.ItemsSource = groups;
 						GroupsDisplay_listview.IsRefreshing = false;
 					}
 				}
