@@ -36,8 +36,8 @@ namespace SocialActiveGroups
                         AddButton.IsEnabled = false;
                         var content = new StringContent(JsonConvert.SerializeObject(new RootObject()
                         {
-                            Name = txtgroupname.Text.ToString(),
-                            Url = txturl.Text.ToString(),
+                            Name = txtgroupname.Text,
+                            Url = txturl.Text,
                             Category = CategoriesPicker.SelectedItem.ToString(),
 
 
